@@ -19,19 +19,19 @@ namespace nsDateNameSW
         private void Form1_Load(object sender, EventArgs e)
         {
 			string myExePath = Application.ExecutablePath;
-			myExePath = myExePath.Substring(0, myExePath.LastIndexOf("\\"));
+			myExePath = myExePath.Substring(0, myExePath.LastIndexOf(Path.DirectorySeparatorChar));
 			
 			// Marker files are checked in order r1, r2, r3; the first present wins, otherwise the
 			// designer default r2 stays.
-			if (File.Exists(myExePath + "\\r1.txt"))
+			if (File.Exists(myExePath + Path.DirectorySeparatorChar + "r1.txt"))
 			{
 				r1.Checked = true;
 			}
-			else if (File.Exists(myExePath + "\\r2.txt"))
+			else if (File.Exists(myExePath + Path.DirectorySeparatorChar + "r2.txt"))
 			{
 				r2.Checked = true;
 			}
-			else if (File.Exists(myExePath + "\\r3.txt"))
+			else if (File.Exists(myExePath + Path.DirectorySeparatorChar + "r3.txt"))
 			{
 				r3.Checked = true;
 			}
@@ -41,7 +41,7 @@ namespace nsDateNameSW
             {
                 for (int i = 1; i < arrArgs.Length; i++)
                 {
-                    FileNameChange(arrArgs[i]);
+                    FileNameChange(Path.GetFullPath(arrArgs[i]));
                 }
 				
 				// With file arguments the program renames them and quits without showing the form.
@@ -106,13 +106,13 @@ namespace nsDateNameSW
             // The original extension keeps its case; only the comparison above lowercased it.
             string EXT = Path.GetExtension(FilePath);
             string DIR = Path.GetDirectoryName(FilePath);
-            string CHANGE_FILE = DIR + "\\" + NewFileName + EXT;
+            string CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + EXT;
             int pppp = 1;
             // Counts up until a free name: "20240101_120000.jpg" taken gives "20240101_120000
             // (1).jpg", then "(2)" and so on.
             while (File.Exists(CHANGE_FILE))
             {
-                CHANGE_FILE = DIR + "\\" + NewFileName + " (" + pppp.ToString() + ")" + EXT;
+                CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + " (" + pppp.ToString() + ")" + EXT;
                 pppp++;
             }
             File.Move(FilePath, CHANGE_FILE);
