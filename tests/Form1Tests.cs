@@ -74,6 +74,7 @@ namespace nsDateNameSW.Tests
             Process run = Mono("\"" + Path.Combine(app, "nsDateNameSW.exe") + "\" photo.jpg plain.PNG note.txt", dir);
             Assert.True(run.WaitForExit(60000));
             Assert.Equal(expected, Names(dir));
+            Directory.Delete(Path.GetDirectoryName(app), true);
         }
 
         [Fact]
