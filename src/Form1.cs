@@ -108,14 +108,27 @@ namespace nsDateNameSW
             string DIR = Path.GetDirectoryName(FilePath);
             string CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + EXT;
             int pppp = 1;
-            // Counts up until a free name: "20240101_120000.jpg" taken gives "20240101_120000
-            // (1).jpg", then "(2)" and so on.
-            while (File.Exists(CHANGE_FILE))
+            // Counts up until a free name or the file's own: "20240101_120000.jpg" taken gives
+            // "20240101_120000 (1).jpg", then "(2)" and so on.
+            while (File.Exists(CHANGE_FILE) && CHANGE_FILE != FilePath)
             {
                 CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + " (" + pppp.ToString() + ")" + EXT;
                 pppp++;
             }
-            File.Move(FilePath, CHANGE_FILE);
+            // A file that already has its name stays.
+            if (CHANGE_FILE == FilePath)
+            {
+                return;
+            }
+            // One that cannot be moved (locked, read-only, gone) is left as it is, and the other
+            // files are still renamed.
+            try
+            {
+                File.Move(FilePath, CHANGE_FILE);
+            }
+            catch
+            {
+            }
         }
 
         public static string GetDateTimeFromImage(string filePath)
