@@ -107,13 +107,13 @@ namespace nsDateNameSW
             string EXT = Path.GetExtension(FilePath);
             string DIR = Path.GetDirectoryName(FilePath);
             string CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + EXT;
-            int pppp = 1;
+            int SuffixNum = 1;
             // Counts up until a free name or the file's own: "20240101_120000.jpg" taken gives
             // "20240101_120000 (1).jpg", then "(2)" and so on.
             while (File.Exists(CHANGE_FILE) && CHANGE_FILE != FilePath)
             {
-                CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + " (" + pppp.ToString() + ")" + EXT;
-                pppp++;
+                CHANGE_FILE = DIR + Path.DirectorySeparatorChar + NewFileName + " (" + SuffixNum.ToString() + ")" + EXT;
+                SuffixNum++;
             }
             // A file that already has its name stays.
             if (CHANGE_FILE == FilePath)
